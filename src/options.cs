@@ -828,7 +828,7 @@ namespace WindowsFormsApplication1
                 m_parent.m_groups[i].m_filters = new List<string>(textBox_groupKeywords.Text.Split(' '));
                 m_parent.m_groups[i].m_filters.RemoveAll(x => x.Trim(' ') == "");
             }
-            LoadGroups(0);
+            LoadGroups(i);
             SaveOptions();
         }
 
