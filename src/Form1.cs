@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 
 namespace WindowsFormsApplication1
@@ -36,6 +37,43 @@ namespace WindowsFormsApplication1
 
         public Form1()
         {
+            // Reads back options.txt from the current directory, in the format of Options.SaveOptions.
+            if (File.Exists("options.txt"))
+            {
+                foreach (string line in File.ReadAllLines("options.txt"))
+                {
+                    string[] s = line.Split(' ');
+                    if (s[0] == "alert")
+                    {
+                        m_alertOn = bool.Parse(s[1]);
+                        m_alertPeriod = float.Parse(s[2]);
+                        m_alertTime = float.Parse(s[3]);
+                        m_alertMode = int.Parse(s[4]);
+                        // Each index is followed by a space, so the last field is empty.
+                        for (int i = 5; i < s.Length - 1; i++)
+                            m_alertGroups.Add(int.Parse(s[i]));
+                    }
+                    else if (s[0] == "detect")
+                    {
+                        m_detect = bool.Parse(s[1]);
+                        m_detectStart = int.Parse(s[2]);
+                        m_detectEnd = int.Parse(s[3]);
+                        m_detectStart2 = int.Parse(s[4]);
+                        m_detectEnd2 = int.Parse(s[5]);
+                        m_idleTime = int.Parse(s[6]);
+                    }
+                    else if (s[0] == "group")
+                    {
+                        Group group = new Group();
+                        group.m_name = s[1];
+                        group.m_color = uint.Parse(s[2]);
+                        for (int i = 3; i < s.Length; i++)
+                            group.m_filters.Add(s[i]);
+                        m_groups.Add(group);
+                    }
+                }
+            }
+            // Idle and Other stay last, after the groups read from the file.
             Group idle = new Group();
             idle.m_name = "Idle";
             m_groups.Add(idle);

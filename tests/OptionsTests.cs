@@ -73,6 +73,33 @@ namespace WindowsFormsApplication1.Tests
         }
 
         [Fact]
+        public void SettingsAreReadBackFromTheFile()
+        {
+            string text = "alert True 5 20 1 0 2 " + Environment.NewLine
+                + "detect True 570 1020 -1 -1 60" + Environment.NewLine
+                + "group work 255 mail chat" + Environment.NewLine
+                + "group games 65280 steam";
+            File.WriteAllText("options.txt", text);
+            Options options = new Options(new Form1());
+
+            Assert.True(Get<CheckBox>(options, "checkBox_alertActive").Checked);
+            Assert.Equal("5", Get<TextBox>(options, "textBox_alertPeriod").Text);
+            Assert.Equal("20", Get<TextBox>(options, "textBox_alertTime").Text);
+            Assert.Equal(1, Get<ComboBox>(options, "comboBox_alertMode").SelectedIndex);
+            CheckedListBox alertGroups = Get<CheckedListBox>(options, "checkedListBox_alertGroups");
+            Assert.Equal(new object[] { "work", "games", "Idle", "Other" }, alertGroups.Items.Cast<object>());
+            Assert.Equal(new[] { 0, 2 }, alertGroups.CheckedIndices.Cast<int>());
+            Assert.True(Get<CheckBox>(options, "checkDetect").Checked);
+            Assert.Equal("17", Get<TextBox>(options, "textDetect3").Text);
+            Assert.Equal("", Get<TextBox>(options, "textDetect5").Text);
+            Assert.Equal("60", Get<TextBox>(options, "textIdleTime").Text);
+            Get<ListBox>(options, "listBox_groupsList").SelectedIndex = 0;
+            Assert.Equal("mail chat ", Get<TextBox>(options, "textBox_groupKeywords").Text);
+            Assert.Equal(Color.FromArgb(0, 0, 255).ToArgb(), Get<Button>(options, "button_groupColor").BackColor.ToArgb());
+            Assert.Equal(text, File.ReadAllText("options.txt"));
+        }
+
+        [Fact]
         public void AlertSettingsReachForm1AndTheFile()
         {
             Form1 form = new Form1();
