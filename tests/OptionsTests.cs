@@ -31,9 +31,9 @@ namespace WindowsFormsApplication1.Tests
             return (T)typeof(Options).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(options);
         }
 
-        static void Call(Options options, string handler)
+        static void Call(Options options, string handler, EventArgs e = null)
         {
-            typeof(Options).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { null, EventArgs.Empty });
+            typeof(Options).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { null, e ?? EventArgs.Empty });
         }
 
         static string[] Lines()
@@ -123,7 +123,7 @@ namespace WindowsFormsApplication1.Tests
 
             TextBox period = Get<TextBox>(options, "textBox_alertPeriod");
             period.Text = "abc";
-            typeof(Options).GetMethod("textBox_alertPeriod_Validating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(options, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+            Call(options, "textBox_alertPeriod_Validating", new System.ComponentModel.CancelEventArgs());
             Call(options, "textBox_alertPeriod_Validated");
             Assert.Equal("", period.Text);
             Assert.Equal(5, form.m_alertPeriod);
