@@ -226,6 +226,8 @@ namespace WindowsFormsApplication1
             this.checkedListBox_alertGroups.Size = new System.Drawing.Size(83, 49);
             this.checkedListBox_alertGroups.TabIndex = 4;
             this.checkedListBox_alertGroups.SelectedIndexChanged += new System.EventHandler(this.checkedListBox_alertGroups_SelectedIndexChanged);
+            // The space bar toggles a check without changing the selection.
+            this.checkedListBox_alertGroups.KeyUp += new System.Windows.Forms.KeyEventHandler(this.checkedListBox_alertGroups_SelectedIndexChanged);
             // 
             // label1
             // 
@@ -782,6 +784,11 @@ namespace WindowsFormsApplication1
             // stay last.
             int index = m_parent.m_groups.Count - 2;
             m_parent.m_groups.Insert(index, group);
+            // Alert indices of the groups that moved move with them.
+            for (int i = 0; i < m_parent.m_alertGroups.Count; i++)
+                if (m_parent.m_alertGroups[i] >= index)
+                    m_parent.m_alertGroups[i]++;
+            LoadOptions();
             LoadGroups(index);
             SaveOptions();
         }
@@ -792,7 +799,16 @@ namespace WindowsFormsApplication1
             // With nothing selected, no group is removed, but the list still reloads and the file
             // is still saved.
             if (i >= 0 && i < m_parent.m_groups.Count - 2)
+            {
                 m_parent.m_groups.RemoveAt(i);
+                // The removed group's alert goes, and the alert indices of the groups after it
+                // move down with them.
+                m_parent.m_alertGroups.Remove(i);
+                for (int j = 0; j < m_parent.m_alertGroups.Count; j++)
+                    if (m_parent.m_alertGroups[j] > i)
+                        m_parent.m_alertGroups[j]--;
+            }
+            LoadOptions();
             LoadGroups(0);
             SaveOptions();
         }
@@ -813,7 +829,9 @@ namespace WindowsFormsApplication1
         {
             int i = listBox_groupsList.SelectedIndex;
             if ( i >= 0 && i < m_parent.m_groups.Count - 2)
-                m_parent.m_groups[i].m_name = textBox_groupName.Text;
+                // Fields in options.txt are separated by spaces, so a name keeps none.
+                m_parent.m_groups[i].m_name = textBox_groupName.Text.Replace(' ', '_');
+            LoadOptions();
             LoadGroups(i);
             SaveOptions();
         }
@@ -921,8 +939,9 @@ namespace WindowsFormsApplication1
             TextBox[] x = { textDetect1, textDetect2, textDetect3, textDetect4, textDetect5, textDetect6, textDetect7, textDetect8 };
             for (int i = 0; i < x.Length; i++)
             {
-                // A failed parse yields 0, so blank or non-numeric boxes count as zero; only a
-                // typed negative number reaches the check below.
+                // A failed parse yields 0, so blank or non-numeric boxes count as zero (a range
+                // whose two boxes are blank is stored as -1 below); only a typed negative number
+                // reaches the check below.
                 int.TryParse(x[i].Text, out v[i]);
                 // A negative entry empties that box and returns before any of the four times
                 // changes, so the stored ranges stay as they were.
@@ -934,10 +953,10 @@ namespace WindowsFormsApplication1
             }
             // Each box pair becomes minutes since midnight, e.g. 9 h and 30 min give 9 * 60 + 30 =
             // 570.
-            m_parent.m_detectStart = v[0] * 60 + v[1];
-            m_parent.m_detectEnd = v[2] * 60 + v[3];
-            m_parent.m_detectStart2 = v[4] * 60 + v[5];
-            m_parent.m_detectEnd2 = v[6] * 60 + v[7];
+            m_parent.m_detectStart = x[0].Text + x[1].Text == "" ? -1 : v[0] * 60 + v[1];
+            m_parent.m_detectEnd = x[2].Text + x[3].Text == "" ? -1 : v[2] * 60 + v[3];
+            m_parent.m_detectStart2 = x[4].Text + x[5].Text == "" ? -1 : v[4] * 60 + v[5];
+            m_parent.m_detectEnd2 = x[6].Text + x[7].Text == "" ? -1 : v[6] * 60 + v[7];
             SaveOptions();
         }
         private void textIdleTime_TextChanged(object sender, EventArgs e)

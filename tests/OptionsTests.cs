@@ -121,6 +121,12 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(new List<int> { 1 }, form.m_alertGroups);
             Assert.Equal("alert True 5 20 1 1 ", Lines()[0]);
 
+            // A check toggled with the space bar is saved when the key is released.
+            CheckedListBox alertGroups = Get<CheckedListBox>(options, "checkedListBox_alertGroups");
+            alertGroups.SetItemChecked(0, true);
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(alertGroups, new object[] { new KeyEventArgs(Keys.Space) });
+            Assert.Equal(new List<int> { 0, 1 }, form.m_alertGroups);
+
             TextBox period = Get<TextBox>(options, "textBox_alertPeriod");
             period.Text = "abc";
             Call(options, "textBox_alertPeriod_Validating", new System.ComponentModel.CancelEventArgs());
@@ -147,13 +153,14 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(570, form.m_detectStart);
             Assert.Equal(1020, form.m_detectEnd);
             Assert.Equal(60, form.m_idleTime);
-            Assert.Equal("detect True 570 1020 0 0 60", Lines()[1]);
+            Assert.Equal("detect True 570 1020 -1 -1 60", Lines()[1]);
 
+            Get<TextBox>(options, "textDetect1").Text = "10";
             TextBox start2 = Get<TextBox>(options, "textDetect5");
             start2.Text = "-1";
             Call(options, "textDetect5_Validated");
             Assert.Equal("", start2.Text);
-            Assert.Equal(0, form.m_detectStart2);
+            Assert.Equal(570, form.m_detectStart);
         }
 
         [Fact]
@@ -171,23 +178,38 @@ namespace WindowsFormsApplication1.Tests
             Assert.Equal(Color.FromArgb(255, 255, 0).ToArgb(), Get<Button>(options, "button_groupColor").BackColor.ToArgb());
             Assert.Equal("group nouveau 16776960", Lines()[2]);
 
+            // Alerts follow their groups when a group is added before them.
+            CheckedListBox alertGroups = Get<CheckedListBox>(options, "checkedListBox_alertGroups");
+            alertGroups.SetItemChecked(2, true);
+            Call(options, "checkedListBox_alertGroups_SelectedIndexChanged");
             Call(options, "button_groupsAdd_Click");
+            Assert.Equal(new List<int> { 3 }, form.m_alertGroups);
+            Assert.Equal(new object[] { "nouveau", "nouveau", "Idle", "Other" }, alertGroups.Items.Cast<object>());
+            Assert.Equal(new[] { 3 }, alertGroups.CheckedIndices.Cast<int>());
             Assert.Equal(1, list.SelectedIndex);
-            Get<TextBox>(options, "textBox_groupName").Text = "work";
+            // A space would split the name in the file.
+            Get<TextBox>(options, "textBox_groupName").Text = "my work";
             Call(options, "textBox_groupName_Validated");
             Get<TextBox>(options, "textBox_groupKeywords").Text = "a  b ";
             Call(options, "textBox_groupKeywords_Validated");
-            Assert.Equal("work", form.m_groups[1].m_name);
+            Assert.Equal("my_work", form.m_groups[1].m_name);
             Assert.Equal(new List<string> { "a", "b" }, form.m_groups[1].m_filters);
             // The edited group stays selected.
             Assert.Equal(1, list.SelectedIndex);
-            Assert.Equal("group work 16776960 a b", Lines()[3]);
+            Assert.Equal("group my_work 16776960 a b", Lines()[3]);
 
+            // Removing a group drops its alert and moves the later ones down.
+            alertGroups.SetItemChecked(0, true);
+            alertGroups.SetItemChecked(1, true);
+            Call(options, "checkedListBox_alertGroups_SelectedIndexChanged");
             list.SelectedIndex = 0;
             Call(options, "button_groupsDelete_Click");
-            Assert.Equal(new object[] { "work" }, list.Items.Cast<object>());
+            Assert.Equal(new object[] { "my_work" }, list.Items.Cast<object>());
             Assert.Equal(3, form.m_groups.Count);
-            Assert.Equal(new[] { "group work 16776960 a b" }, Lines().Skip(2));
+            Assert.Equal(new List<int> { 0, 2 }, form.m_alertGroups);
+            Assert.Equal(new[] { 0, 2 }, alertGroups.CheckedIndices.Cast<int>());
+            Assert.Equal("alert False 3 100 0 0 2 ", Lines()[0]);
+            Assert.Equal(new[] { "group my_work 16776960 a b" }, Lines().Skip(2));
         }
     }
 }
