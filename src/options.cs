@@ -732,7 +732,7 @@ namespace WindowsFormsApplication1
                 for (int i = 0; i < m_parent.m_groups.Count - 2; i++)
                 {
                     Form1.Group group = m_parent.m_groups[i];
-                    sw.Write(Environment.NewLine + "group " + group.m_name + " " + m_parent.m_groups[i].m_color);
+                    sw.Write(Environment.NewLine + "group " + group.m_name + " " + group.m_color);
                     foreach (string s in group.m_filters)
                         sw.Write(" " + s);
                 }
@@ -820,7 +820,7 @@ namespace WindowsFormsApplication1
             button_groupColor.BackColor = c;
             int i = listBox_groupsList.SelectedIndex;
             if (i >= 0 && i < m_parent.m_groups.Count - 2)
-                m_parent.m_groups[i].m_color = ((uint)c.R << 16) + ((uint)c.G << 8) + ((uint)c.B);
+                m_parent.m_groups[i].m_color = ((uint)c.R << 16) + ((uint)c.G << 8) + c.B;
             LoadGroups(i);
             SaveOptions();
         }
@@ -859,9 +859,8 @@ namespace WindowsFormsApplication1
         private void textBox_alertPeriod_Validated(object sender, EventArgs e)
         {
             float val = 0;
-            bool b = float.TryParse(textBox_alertPeriod.Text, out val);
             // The period is updated only on a successful parse, but the file is saved either way.
-            if (b)
+            if (float.TryParse(textBox_alertPeriod.Text, out val))
                 m_parent.m_alertPeriod = val;
             SaveOptions();
         }
@@ -869,8 +868,7 @@ namespace WindowsFormsApplication1
         private void textBox_alertTime_Validated(object sender, EventArgs e)
         {
             float val = 0;
-            bool b = float.TryParse(textBox_alertTime.Text, out val);
-            if (b)
+            if (float.TryParse(textBox_alertTime.Text, out val))
                 m_parent.m_alertTime = val;
             SaveOptions();
         }
@@ -997,8 +995,7 @@ namespace WindowsFormsApplication1
         {
             int val = 0;
             // A value that does not parse leaves m_idleTime as it was.
-            bool b = int.TryParse(textIdleTime.Text, out val);
-            if (b)
+            if (int.TryParse(textIdleTime.Text, out val))
                 m_parent.m_idleTime = val;
             SaveOptions();
         }
