@@ -656,8 +656,8 @@ namespace WindowsFormsApplication1
 
             textIdleTime.Text = "" + m_parent.m_idleTime;
 
-            TextBox[] x = { textDetect1, textDetect2, textDetect3, textDetect4, textDetect5, textDetect6, textDetect7, textDetect8 };
-            foreach (TextBox t in x)
+            TextBox[] boxes = { textDetect1, textDetect2, textDetect3, textDetect4, textDetect5, textDetect6, textDetect7, textDetect8 };
+            foreach (TextBox t in boxes)
                 t.Text = "";
             checkDetect.Checked = m_parent.m_detect;
                 // A negative stored time leaves its two boxes empty; otherwise minutes are split
@@ -933,28 +933,28 @@ namespace WindowsFormsApplication1
 
         private void SaveDetectTimes()
         {
-            int[] v = { -1, -1, -1, -1, -1, -1, -1, -1 };
-            TextBox[] x = { textDetect1, textDetect2, textDetect3, textDetect4, textDetect5, textDetect6, textDetect7, textDetect8 };
-            for (int i = 0; i < x.Length; i++)
+            int[] values = { -1, -1, -1, -1, -1, -1, -1, -1 };
+            TextBox[] boxes = { textDetect1, textDetect2, textDetect3, textDetect4, textDetect5, textDetect6, textDetect7, textDetect8 };
+            for (int i = 0; i < boxes.Length; i++)
             {
                 // A failed parse yields 0, so blank or non-numeric boxes count as zero (a range
                 // whose two boxes are blank is stored as -1 below); only a typed negative number
                 // reaches the check below.
-                int.TryParse(x[i].Text, out v[i]);
+                int.TryParse(boxes[i].Text, out values[i]);
                 // A negative entry empties that box and returns before any of the four times
                 // changes, so the stored ranges stay as they were.
-                if (v[i] < 0)
+                if (values[i] < 0)
                 {
-                    x[i].Text = "";
+                    boxes[i].Text = "";
                     return;
                 }
             }
             // Each box pair becomes minutes since midnight, e.g. 9 h and 30 min give 9 * 60 + 30 =
             // 570.
-            m_parent.m_detectStart = x[0].Text + x[1].Text == "" ? -1 : v[0] * 60 + v[1];
-            m_parent.m_detectEnd = x[2].Text + x[3].Text == "" ? -1 : v[2] * 60 + v[3];
-            m_parent.m_detectStart2 = x[4].Text + x[5].Text == "" ? -1 : v[4] * 60 + v[5];
-            m_parent.m_detectEnd2 = x[6].Text + x[7].Text == "" ? -1 : v[6] * 60 + v[7];
+            m_parent.m_detectStart = boxes[0].Text + boxes[1].Text == "" ? -1 : values[0] * 60 + values[1];
+            m_parent.m_detectEnd = boxes[2].Text + boxes[3].Text == "" ? -1 : values[2] * 60 + values[3];
+            m_parent.m_detectStart2 = boxes[4].Text + boxes[5].Text == "" ? -1 : values[4] * 60 + values[5];
+            m_parent.m_detectEnd2 = boxes[6].Text + boxes[7].Text == "" ? -1 : values[6] * 60 + values[7];
             SaveOptions();
         }
         private void textIdleTime_TextChanged(object sender, EventArgs e)
